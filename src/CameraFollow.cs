@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class CameraFollow : MonoBehaviour
+{
+    public Transform target; // ターゲット（ユーザー）
+    public Vector3 offset = new Vector3(0, 2, -5); // 後ろから上から
+    public float followSpeed = 5f; // カメラの移動速度
+
+    void LateUpdate()
+    {
+        // Only rotates toward the target; the camera position is left unchanged here.
+        if (target != null)
+        {
+            // カメラの目標位置を計算
+            Vector3 desiredPosition = target.position + offset;
+            // カメラがターゲットを見る
+            transform.LookAt(target);
+        }
+    }
+}
