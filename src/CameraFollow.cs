@@ -8,11 +8,11 @@ public class CameraFollow : MonoBehaviour
 
     void LateUpdate()
     {
-        // Only rotates toward the target; the camera position is left unchanged here.
         if (target != null)
         {
             // カメラの目標位置を計算
             Vector3 desiredPosition = target.position + offset;
+            transform.position = Vector3.Lerp(transform.position, desiredPosition, followSpeed * Time.deltaTime);
             // カメラがターゲットを見る
             transform.LookAt(target);
         }
