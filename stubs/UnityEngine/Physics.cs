@@ -99,9 +99,10 @@ namespace UnityEngine
                 foreach (var other in Boxes(~0).Where(b => b != own))
                 {
                     Vector3 o = Overlap(own, other);
-                    if (Math.Min(o.x, Math.Min(o.y, o.z)) < -0.001f) continue;
+                    float least = Math.Min(o.x, Math.Min(o.y, o.z));
+                    if (least < -0.001f) continue;
                     now.Add((body, other));
-                    if (Math.Min(o.x, Math.Min(o.y, o.z)) <= 0) continue;
+                    if (least <= 0) continue;
                     // Push out along the axis of least overlap, and stop the motion along it.
                     int axis = o.x < o.y && o.x < o.z ? 0 : o.y < o.z ? 1 : 2;
                     float sign = Axis(own.transform.position - other.transform.position, axis) < 0 ? -1 : 1;
