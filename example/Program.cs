@@ -20,7 +20,7 @@ GameObject Make(string name, Vector3 position, Vector3? box = null, int layer = 
 Make("Ground", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40), ground).tag = "Ground";
 Make("Wall", new Vector3(0, 1.5f, 7), new Vector3(6, 3, 1), ground);
 var player = Make("Player", new Vector3(0, 0.5f, 0), cube);
-player.AddComponent<Rigidbody>().mass = 80;
+player.AddComponent<Rigidbody>();
 player.AddComponent<PlayerScript>();
 var camera = Make("Camera", new Vector3(0, 2.5f, 5));
 var collision = camera.AddComponent<CameraCollision>();

@@ -5,7 +5,7 @@ public class PlayerScript : MonoBehaviour
     [SerializeField]
     private float speed = 4.75f;
     [SerializeField]
-    private float jumpPower=850f;
+    private float jumpPower=5f;
     
     Rigidbody rb;
     bool jumpNow;

@@ -175,7 +175,7 @@ public class JobTests
     {
         Make(new Vector3(0, -0.5f, 0), new Vector3(20, 1, 20), Ground).tag = "Ground";
         var player = Make(new Vector3(0, 0.5f, 0), new Vector3(1, 1, 1));
-        player.AddComponent<Rigidbody>().mass = 100;
+        player.AddComponent<Rigidbody>();
         player.AddComponent<PlayerScript>();
         Play(2);
         return player.transform;
@@ -208,7 +208,7 @@ public class JobTests
             Play(1);
             highest = Math.Max(highest, player.position.y);
         }
-        Assert.InRange(highest, 3.5f, 4.5f);
+        Assert.InRange(highest, 1.5f, 2f);
     }
 
     [Theory]
