@@ -38,11 +38,11 @@ public class OrbitMovement : MonoBehaviour
             // starts.
             if (Input.GetKeyDown(KeyCode.K))
             {
-                RotateOrbit(90f); // 左回りに90度移動
+                RotateOrbit(orbitAngle); // 左回りに90度移動
             }
             else if (Input.GetKeyDown(KeyCode.L))
             {
-                RotateOrbit(-90f); // 右回りに90度移動
+                RotateOrbit(-orbitAngle); // 右回りに90度移動
             }
         }
 
